@@ -86,7 +86,7 @@ namespace SubpumpUninstall
                 using (RegistryKey regUninstall = Registry.LocalMachine.
                         OpenSubKey(AppConstants.RegKeyPath, true))
                 {
-                    if (regUninstall != null && regUninstall.GetSubKeyNames().Contains(subKey))
+                    if (regUninstall != null && regUninstall.GetSubKeyNames().Contains(subKey, StringComparer.OrdinalIgnoreCase))
                     {
                         currentInstallPath = Convert.ToString(regUninstall.OpenSubKey(subKey).GetValue(AppConstants.RegInstallPathKeyName));
                         // remove the key from registry
